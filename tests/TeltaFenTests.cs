@@ -1,0 +1,62 @@
+using System;
+using System.IO;
+using Xunit;
+
+namespace TeltaFen.Tests
+{
+	/// <summary>
+	/// Every test writes to the one TeltaFen.txt on the desktop, so they stay in one class, which
+	/// xunit runs in sequence, and each reads only what it appended.
+	/// </summary>
+	public class TeltaFenTests
+	{
+		static readonly string logFile = Path.Combine(
+			Environment.GetFolderPath(Environment.SpecialFolder.Desktop), "TeltaFen.txt");
+
+		/// <summary>
+		/// Runs the step and returns what it appended to the log.
+		/// </summary>
+		static string Appended(Action step)
+		{
+			long start = File.Exists(logFile) ? new FileInfo(logFile).Length : 0;
+			step();
+			using (FileStream f = File.OpenRead(logFile))
+			{
+				f.Seek(start, SeekOrigin.Begin);
+				return new StreamReader(f).ReadToEnd();
+			}
+		}
+
+		[Fact]
+		public void CommandLogsOnlyStandardOutput()
+		{
+			string log = Appended(() => Command.Run("echo saída; echo erro >&2", "descrição"));
+			Assert.Contains("> descrição\n------------------------------\nsaída\n", log);
+			Assert.DoesNotContain("erro", log);
+
+			log = Appended(() => Command.Run("echo saída"));
+			Assert.Contains("> echo saída\n", log);
+		}
+
+		[Fact]
+		public void WorkstationTellsLocalLogonFromDomainServer()
+		{
+			string saved = Environment.GetEnvironmentVariable("logonserver");
+			try
+			{
+				Environment.SetEnvironmentVariable("logonserver", "\\\\" + Environment.MachineName);
+				Assert.Contains("Não é membro de um domínio ou é o próprio servidor de domínio.",
+					Appended(NetWorkstation.Run));
+
+				Environment.SetEnvironmentVariable("logonserver", "\\\\localhost");
+				string log = Appended(NetWorkstation.Run);
+				Assert.Contains("Servidor de domínio: localhost\n", log);
+				Assert.Contains("IP do servidor de domínio: 127.0.0.1\n", log);
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("logonserver", saved);
+			}
+		}
+	}
+}
