@@ -36,9 +36,10 @@ namespace TeltaFen
 			ServicePointManager.Expect100Continue = true;
 			ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
 			WebClient client = new WebClient();
+			string server = Environment.GetEnvironmentVariable("dnsleakserver") ?? "https://bash.ws";
 			string responseString =
 				client.DownloadString(String.Format(
-					"https://bash.ws/dnsleak/test/{0}?txt", clientKey));
+					"{0}/dnsleak/test/{1}?txt", server, clientKey));
 			// Parse the DNS server IP addresses and filter out extraneous output
 			// before writing it to the log file.
 			List<string> lines = new List<string>(

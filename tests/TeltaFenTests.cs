@@ -1,5 +1,7 @@
 using System;
+using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using Xunit;
 
 namespace TeltaFen.Tests
@@ -56,6 +58,45 @@ namespace TeltaFen.Tests
 			finally
 			{
 				Environment.SetEnvironmentVariable("logonserver", saved);
+			}
+		}
+
+		[Fact]
+		public void DnsLeakTestLogsOnlyResolvers()
+		{
+			string log = Appended(DnsLeakTest.Run);
+			Assert.Contains("|dns\n", log);
+			Assert.DoesNotContain("|ip", log);
+			Assert.DoesNotContain("|conclusion", log);
+		}
+
+		[Fact]
+		public void ProgramWritesFreshLogInOrder()
+		{
+			File.WriteAllText(logFile, "linha antiga\n");
+			Process process = new Process();
+			process.StartInfo.FileName = "mono";
+			process.StartInfo.Arguments = String.Format("\"{0}\"", typeof(Command).Assembly.Location);
+			process.StartInfo.UseShellExecute = false;
+			process.StartInfo.RedirectStandardInput = true;
+			process.StartInfo.RedirectStandardOutput = true;
+			process.Start();
+			process.StandardInput.Write("\n\n");
+			string console = process.StandardOutput.ReadToEnd();
+			process.WaitForExit();
+			Assert.Equal(0, process.ExitCode);
+
+			string log = File.ReadAllText(logFile);
+			Assert.DoesNotContain("linha antiga", log);
+			Assert.StartsWith("Fim do TeltaFen", log.Trim().Split('\n').Last());
+			int last = -1;
+			foreach (string line in new string[] { "Início do TeltaFen versão", "> ipconfig /all",
+				"> nome do computador", "> systeminfo", "> endereço IP público",
+				"> servidor(es) DNS recursivo(s)", "Fim do TeltaFen" })
+			{
+				Assert.True(log.IndexOf(line) > last, line);
+				last = log.IndexOf(line);
+				Assert.Contains(line, console);
 			}
 		}
 	}
