@@ -94,8 +94,9 @@ namespace TeltaFen.Tests
 				"> nome do computador", "> systeminfo", "> endereço IP público",
 				"> servidor(es) DNS recursivo(s)", "Fim do TeltaFen" })
 			{
-				Assert.True(log.IndexOf(line) > last, line);
-				last = log.IndexOf(line);
+				int at = log.IndexOf(line);
+				Assert.True(at > last, line);
+				last = at;
 				Assert.Contains(line, console);
 			}
 		}
