@@ -20,17 +20,19 @@ namespace TeltaFen
 				}
 				Logger.Log("> " + description);
 				Logger.Log("------------------------------");
-				Process process = new Process();
-				process.StartInfo.FileName = "cmd.exe";
-				process.StartInfo.Arguments = "/C " + command;
-				process.StartInfo.UseShellExecute = false;
-				process.StartInfo.RedirectStandardOutput = true;
-				process.Start();
-				// Reading all output before WaitForExit keeps the child from blocking on a full
-				// output pipe.
-				string result = process.StandardOutput.ReadToEnd();
-				process.WaitForExit();
-				Logger.Log(result);
+				using (Process process = new Process())
+				{
+					process.StartInfo.FileName = "cmd.exe";
+					process.StartInfo.Arguments = "/C " + command;
+					process.StartInfo.UseShellExecute = false;
+					process.StartInfo.RedirectStandardOutput = true;
+					process.Start();
+					// Reading all output before WaitForExit keeps the child from blocking on a full
+					// output pipe.
+					string result = process.StandardOutput.ReadToEnd();
+					process.WaitForExit();
+					Logger.Log(result);
+				}
 			}
 			catch (Exception ex)
 			{

@@ -20,26 +20,39 @@ namespace TeltaFen
 			// A 7-digit key keyed into every probe name, e.g. 3.4821907.bash.ws, ties the lookups
 			// to this run's report.
 			int clientKey = rand.Next(1000000, 9999999);
-			Process process = new Process();
-			process.StartInfo.FileName = "cmd.exe";
-			process.StartInfo.UseShellExecute = false;
-			process.StartInfo.RedirectStandardOutput = false;
-			for (int i = 0; i < 10; i++)
+			using (Process process = new Process())
 			{
-				process.StartInfo.Arguments = String.Format(
-					"/C ping -n 1 {0}.{1}.bash.ws >NUL", i, clientKey);
-				// The process object is reused; the pings must finish before the report is
-				// downloaded or the lookups may not be recorded yet.
-				process.Start();
-				process.WaitForExit();
+				process.StartInfo.FileName = "cmd.exe";
+				process.StartInfo.UseShellExecute = false;
+				process.StartInfo.RedirectStandardOutput = false;
+				for (int i = 0; i < 10; i++)
+				{
+					process.StartInfo.Arguments = String.Format(
+						"/C ping -n 1 {0}.{1}.bash.ws >NUL", i, clientKey);
+					// The process object is reused; the pings must finish before the report is
+					// downloaded or the lookups may not be recorded yet.
+					process.Start();
+					process.WaitForExit();
+				}
 			}
 			ServicePointManager.Expect100Continue = true;
 			ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
-			WebClient client = new WebClient();
 			string server = Environment.GetEnvironmentVariable("dnsleakserver") ?? "https://bash.ws";
-			string responseString =
-				client.DownloadString(String.Format(
-					"{0}/dnsleak/test/{1}?txt", server, clientKey));
+			string responseString;
+			try
+			{
+				using (WebClient client = new WebClient())
+				{
+					responseString =
+						client.DownloadString(String.Format(
+							"{0}/dnsleak/test/{1}?txt", server, clientKey));
+				}
+			}
+			catch (WebException ex)
+			{
+				Logger.Log(String.Format("Exception caught: {0}", ex));
+				return;
+			}
 			// Parse the DNS server IP addresses and filter out extraneous output
 			// before writing it to the log file.
 			List<string> lines = new List<string>(

@@ -1,5 +1,6 @@
 using System;
 using System.Net;
+using System.Net.Sockets;
 
 namespace TeltaFen
 {
@@ -32,10 +33,17 @@ namespace TeltaFen
 			{
 				Logger.Log("Servidor de domínio: " + myDomainServerName);
 				// Get domain controller IPAddress
-				IPHostEntry hostEntry = Dns.GetHostEntry(myDomainServerName);
-				foreach (IPAddress addr in hostEntry.AddressList)
+				try
 				{
-					Logger.Log("IP do servidor de domínio: " + addr);
+					IPHostEntry hostEntry = Dns.GetHostEntry(myDomainServerName);
+					foreach (IPAddress addr in hostEntry.AddressList)
+					{
+						Logger.Log("IP do servidor de domínio: " + addr);
+					}
+				}
+				catch (SocketException ex)
+				{
+					Logger.Log(String.Format("Exception caught: {0}", ex));
 				}
 			}
 		}

@@ -58,8 +58,7 @@ namespace TeltaFen
 
 			Command.Run("powershell \"Invoke-WebRequest -UseBasicParsing https://ifconfig.me/ip | Select-Object -Expand Content\"", "endereço IP público");
 
-			// Runs last because it changes process-wide ServicePointManager settings and can throw
-			// outside any catch, which would end the program before the closing log line.
+			// Runs last because it changes process-wide ServicePointManager settings.
 			DnsLeakTest.Run();
 
 			Logger.Log("");

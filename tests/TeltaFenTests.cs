@@ -54,6 +54,10 @@ namespace TeltaFen.Tests
 				string log = Appended(NetWorkstation.Run);
 				Assert.Contains("Servidor de domínio: localhost\n", log);
 				Assert.Contains("IP do servidor de domínio: 127.0.0.1\n", log);
+
+				Environment.SetEnvironmentVariable("logonserver", "\\\\dc01.corp.invalid");
+				Assert.Contains("Exception caught: System.Net.Sockets.SocketException",
+					Appended(NetWorkstation.Run));
 			}
 			finally
 			{
@@ -68,6 +72,17 @@ namespace TeltaFen.Tests
 			Assert.Contains("|dns\n", log);
 			Assert.DoesNotContain("|ip", log);
 			Assert.DoesNotContain("|conclusion", log);
+
+			string saved = Environment.GetEnvironmentVariable("dnsleakserver");
+			try
+			{
+				Environment.SetEnvironmentVariable("dnsleakserver", "http://127.0.0.1:1");
+				Assert.Contains("Exception caught: System.Net.WebException", Appended(DnsLeakTest.Run));
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("dnsleakserver", saved);
+			}
 		}
 
 		[Fact]
