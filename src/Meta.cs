@@ -9,12 +9,9 @@ namespace TeltaFen
 	{
 		public Meta()
 		{
-			string name = "TeltaFen";
-			string version = Assembly.GetExecutingAssembly().GetName().Version.ToString();
-			string file = Assembly.GetEntryAssembly().Location.ToString();
-			MyName = name;
-			MyVersion = version;
-			MyFile = file;
+			MyName = "TeltaFen";
+			MyVersion = Assembly.GetExecutingAssembly().GetName().Version.ToString();
+			MyFile = Assembly.GetEntryAssembly().Location;
 		}
 
 		public string MyName { get; } // read-only
