@@ -18,13 +18,13 @@ namespace TeltaFen
 
 			// Start with a fresh log file.
 			string logFile = Environment.GetFolderPath(
-				Environment.SpecialFolder.Desktop) + "\\" + "TeltaFen" + ".txt";
+				Environment.SpecialFolder.Desktop) + "\\" + meta.MyName + ".txt";
 			// Truncating first matters because Logger always appends; without it results from
 			// earlier runs would stay in the file.
 			System.IO.File.WriteAllText(logFile, string.Empty);
 
 			Logger.Log("");
-			Logger.Log("Início do " + "TeltaFen" + " versão " + meta.MyVersion + " em " + DateTime.UtcNow + " UTC");
+			Logger.Log("Início do " + meta.MyName + " versão " + meta.MyVersion + " em " + DateTime.UtcNow + " UTC");
 
 			// Steps run in sequence and each appends its own section, so the log order matches
 			// this order. The pings and tracert block for several seconds each.
@@ -62,7 +62,7 @@ namespace TeltaFen
 			DnsLeakTest.Run();
 
 			Logger.Log("");
-			Logger.Log("Fim do " + "TeltaFen" + " versão " + meta.MyVersion + " em " + DateTime.UtcNow + " UTC");
+			Logger.Log("Fim do " + meta.MyName + " versão " + meta.MyVersion + " em " + DateTime.UtcNow + " UTC");
 
 			Console.WriteLine("");
 			Console.WriteLine("O arquivo TeltaFen.txt com as informações de diagnóstico encontra-se na sua área de trabalho.");
